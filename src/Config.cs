@@ -49,7 +49,7 @@ public class Config
 
             // Any exception here, such as an unwritable folder, is discarded and the settings are
             // simply not saved.
-            xdoc.Save(Directory.GetCurrentDirectory() + @"\config.xml");
+            xdoc.Save(Path.Combine(Directory.GetCurrentDirectory(), "config.xml"));
         }
         catch
         {
@@ -64,7 +64,7 @@ public class Config
     {
         try
         {
-            XDocument xdoc = XDocument.Load(Directory.GetCurrentDirectory() + @"\config.xml");
+            XDocument xdoc = XDocument.Load(Path.Combine(Directory.GetCurrentDirectory(), "config.xml"));
             XElement root = xdoc.Element("root");
 
             // Each setting has its own try so one missing or malformed element leaves only that
