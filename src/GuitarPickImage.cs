@@ -69,12 +69,14 @@ public class GuitarPickImage : MonoBehaviour
     {
         // Restarting from the default pose lets a new strum interrupt one in progress.
         Init();
+        Reset();
         _down = true;
     }
 
     public void Up()
     {
         Init();
+        Reset();
         _up = true;
     }
 
