@@ -40,10 +40,17 @@ static class Host
         }
     }
 
-    /// <summary>x, y, w, h, r, g, b, a of the first sprite of that name in a show, or null.</summary>
-    public static float[]? Sprite(string show, string name)
+    /// <summary>Asserts that the show holds each of these whole lines.</summary>
+    public static void Has(string show, params string[] lines)
+    {
+        foreach (var line in lines) Assert.Contains(line + "\n", show);
+    }
+
+    /// <summary>x, y, w, h, r, g, b, a of the first sprite of that name in a show.</summary>
+    public static float[] Sprite(string show, string name)
     {
         var match = Regex.Match(show, $@"^sprite {name} x (\S+) y (\S+) w (\S+) h (\S+) color (\S+) (\S+) (\S+) (\S+)$", RegexOptions.Multiline);
-        return match.Success ? match.Groups.Values.Skip(1).Select(g => float.Parse(g.Value, CultureInfo.InvariantCulture)).ToArray() : null;
+        Assert.True(match.Success, $"no {name} sprite");
+        return match.Groups.Values.Skip(1).Select(g => float.Parse(g.Value, CultureInfo.InvariantCulture)).ToArray();
     }
 }
