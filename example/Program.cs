@@ -130,7 +130,8 @@ while ((line = Console.ReadLine()) != null)
                 {
                     var text = go.GetComponent<Text>();
                     if (text != null && text.enabled) Console.WriteLine($"text {go.name} {text.text}");
-                    var shown = go.GetComponent<Selectable>() switch
+                    var selectable = go.GetComponent<Selectable>();
+                    var shown = selectable switch
                     {
                         null => null,
                         Toggle t => t.isOn ? " on" : " off",
@@ -140,7 +141,7 @@ while ((line = Console.ReadLine()) != null)
                         Scrollbar b => " " + Number(b.value),
                         _ => "",
                     };
-                    if (shown != null) Console.WriteLine($"control {go.name}{shown}{(go.GetComponent<Selectable>().interactable ? "" : " (locked)")}");
+                    if (shown != null) Console.WriteLine($"control {go.name}{shown}{(selectable.interactable ? "" : " (locked)")}");
                     var sprite = go.GetComponent<SpriteRenderer>();
                     if (sprite == null) continue;
                     var (position, scale, color) = (go.transform.position, go.transform.localScale, sprite.color);

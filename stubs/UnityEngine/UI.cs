@@ -50,7 +50,7 @@ namespace UnityEngine.UI
     {
         private T _value;
 
-        public UnityEvent<T> onValueChanged { get; private set; } = new UnityEvent<T>();
+        public UnityEvent<T> onValueChanged { get; } = new UnityEvent<T>();
 
         protected T Value
         {
@@ -93,7 +93,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        public UnityEvent onClick { get; private set; } = new UnityEvent();
+        public UnityEvent onClick { get; } = new UnityEvent();
     }
 
     public class Text : Behaviour
