@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 using static Host;
 
@@ -19,10 +20,10 @@ public class RuleTests
     {
         var chord = Shows("press 0 1 12", "frames 1", "show")[0];
         Has(chord, "text TextCounterP 1", "text TextCounterY 1", "text TextCounterO 0");
-        Assert.Equal(2, chord.Split("sprite NotesObjBase").Length - 1);
+        Assert.Equal(2, Regex.Matches(chord, "sprite NotesObjBase").Count);
         var simple = Shows("set ToggleSimple on", "press 0 1 12", "frames 1", "show")[0];
         Has(simple, "text TextCounterP 0", "text TextCounterO 1", "sprite NotesObjBase x -252 y -355 w 193 h 10 color 0.9 0.8 0.9 0.8");
-        Assert.Equal(1, simple.Split("sprite NotesObjBase").Length - 1);
+        Assert.Single(Regex.Matches(simple, "sprite NotesObjBase"));
     }
 
     [Fact]

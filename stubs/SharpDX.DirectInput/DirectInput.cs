@@ -43,7 +43,7 @@ namespace SharpDX.DirectInput
 
         public void Unplug()
         {
-            Connection += Plugged.Remove(this) ? 1 : 0;
+            if (Plugged.Remove(this)) Connection++;
         }
     }
 
@@ -84,7 +84,7 @@ namespace SharpDX.DirectInput
 
         public JoystickState GetCurrentState()
         {
-            if (_acquired != _pad.Connection || !Pad.Plugged.Contains(_pad)) throw new InvalidOperationException("Input lost");
+            if (_acquired != _pad.Connection) throw new InvalidOperationException("Input lost");
             var state = new JoystickState();
             _pad.Buttons.CopyTo(state.Buttons, 0);
             return state;
