@@ -192,9 +192,9 @@ public class LogView : MonoBehaviour
     // 経過時間のラベルを現在の経過時間で更新する
     private static void SetLogTimeLabel(float CurrentValue)
     {
-        // Elapsed shown is total * (1 - value); e.g. 60 s at value 0.25 gives 00:00:45.000 /
-        // 00:01:00.000.
-        Objects.TextLogTime.text = GetLogTimeString(GetTimeElapsed() * (1f - CurrentValue)) + " / " + GetLogTimeString(GetTimeElapsed());
+        // The log starts at the top (value 1), or at the bottom (value 0) in reverse; e.g. 60 s at
+        // value 0.25 gives 00:00:45.000 / 00:01:00.000, or 00:00:15.000 in reverse.
+        Objects.TextLogTime.text = GetLogTimeString(GetTimeElapsed() * (Objects.Reverse.isOn ? CurrentValue : 1f - CurrentValue)) + " / " + GetLogTimeString(GetTimeElapsed());
     }
 
     // 引数の秒を経過時間表示用の "時間:分:秒" の文字列生成する

@@ -8,9 +8,9 @@ public class Notes : MonoBehaviour
     {
         // 経過時間(s) * speed の距離だけノーツを移動させ、画面外に出たら非表示にする
         transform.position += new Vector3(0, HiSpeed, 0) * Time.deltaTime;
-        // Hides once the note's bottom edge is farther than about half a screen from the origin,
+        // Hides once the note's nearer edge is farther than about half a screen from the origin,
         // in either direction, so reverse is covered too.
-        if (Mathf.Abs(transform.position.y - transform.localScale.y / 2) > Screen.height / 1.9)
+        if (Mathf.Abs(transform.position.y) - transform.localScale.y / 2 > Screen.height / 1.9)
         {
             gameObject.SetActive(false);
         }

@@ -77,8 +77,8 @@ public class JobTests
         var fullHd = Note("set Toggle1080p on")[0];
         Has(fullHd, "control Toggle720p off", "control HsInputField 540 (locked)");
         Assert.Equal(52, Sprite(fullHd, "NotesObjBase")[2]);
-        var sizes = Note("set NotesThickSlider 20", "set LBoldSlider 100")[0];
-        Assert.Equal(20, Sprite(sizes, "NotesObjBase")[3]);
+        var sizes = Note("set NotesThickSlider 30", "set LBoldSlider 100")[1];
+        Assert.Equal(30, Sprite(sizes, "NotesObjBase")[3]);
         Assert.Equal(35, Sprite(sizes, "LineObjBase")[2]);
     }
 
@@ -140,6 +140,7 @@ public class JobTests
         Has(shows[1], "text TextLogTime 00:00:00.032 / 00:00:00.065");
         Assert.DoesNotMatch("LogObjBase|Scrollbar", shows[2]);
         Has(shows[2], "control ToggleReverse off", "control ButtonCounterReset", "text ButtonLogViewLabel LogView");
+        Has(Shows("set ToggleReverse on", Play, "click ButtonLogView", "set Scrollbar 0", "show")[0], "text TextLogTime 00:00:00.000 / 00:00:00.161");
     }
 
     [Fact]
