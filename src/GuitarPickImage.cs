@@ -45,14 +45,14 @@ public class GuitarPickImage : MonoBehaviour
             // Alpha falls linearly from full at the default scale to zero when the width reaches
             // _xLimit.
             sr.color = new Color(sr.color.r, sr.color.g, sr.color.b, (_xLimit - transform.localScale.x) / (_xLimit - _defaultScale.x));
-            Vector3 moveVertex = new Vector3(moveBase * 4f / 10f, -moveBase * 6f / 10f, 0f);
+            Vector3 moveVector = new Vector3(moveBase * 4f / 10f, -moveBase * 6f / 10f, 0f);
             if (_down)
             {
-                transform.position += moveVertex;
+                transform.position += moveVector;
             }
             if (_up)
             {
-                transform.position -= moveVertex;
+                transform.position -= moveVector;
             }
         }
 

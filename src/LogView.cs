@@ -156,13 +156,12 @@ public class LogView : MonoBehaviour
                 {
                     foreach (var log in NotesLog[updown, button])
                     {
-                        var endTimeHiSpeed = log;
                         var logBaseObj = Instantiate(Prefabs.LogObjectBasePrefab, ScrollRect.content.transform);
                         logBaseObj.GetComponent<SpriteRenderer>().color = updown == 1 ? Properties.NotesColorDown[button] : Properties.NotesColorUp[button];
                         logBaseObj.transform.localScale = new Vector3(button == 5 ? Properties.NotesBoldOpen : Properties.NotesBold, Properties.NotesThick, 1f);
                         // Earlier notes sit higher, MinTime mapping to YStart, matching notes that
                         // fall during play.
-                        var yPos = Properties.YStart - Properties.HiSpeed * (endTimeHiSpeed - MinTime) - Properties.NotesThick;
+                        var yPos = Properties.YStart - Properties.HiSpeed * (log - MinTime) - Properties.NotesThick;
                         if (Objects.Reverse.isOn) yPos = -yPos - sizeY - Screen.height;
                         logBaseObj.transform.position = new Vector3(Properties.PositionX[button], yPos, 0f);
                     }
