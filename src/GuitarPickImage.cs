@@ -1,10 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Pick sprite that slides and fades along a diagonal in the strum direction, then snaps back.
+/// </summary>
 public class GuitarPickImage : MonoBehaviour
 {
-    /// <summary>
-    /// Pick sprite that slides and fades along a diagonal in the strum direction, then snaps back.
-    /// </summary>
     private Color _defaultColor = new Color(0f, 0f, 0f, 0f);
     private Vector3 _defaultPosition = new Vector3(0f, 0f, 0f);
     private Vector3 _defaultScale = new Vector3(0f, 0f, 0f);

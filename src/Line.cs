@@ -19,8 +19,8 @@ public class Line : MonoBehaviour
             // 離されているor離されて中間が消えつつある最中なら
             transform.position += new Vector3(0, HiSpeed, 0) * Time.deltaTime;
         }
-        // Deactivates once the bar's lower edge is past 1.9 half-heights from centre, just off
-        // either screen edge.
+        // Deactivates once the bar's trailing edge is farther than about half a screen from the
+        // centre, just off either screen edge (the scale is negative in reverse).
         if (Mathf.Abs(transform.position.y - (transform.localScale.y / 2)) > Screen.height / 1.9)
         {
             // 画面端に行ったら非表示に戻る
